@@ -99,8 +99,8 @@ public class PlayerMovement : MonoBehaviour
 
 	void Update()
 	{
-        // X button toggles movement
-        if(Input.GetButtonDown(InputManager.X))
+        // X button toggles movement, but not after death has locked it
+        if(Input.GetButtonDown(InputManager.X) && charState != CharacterAnimationState.die)
         {
             // Freezing swaps to the overview camera; unfreezing restores the main and GUI cameras.
             canMove = !canMove;
@@ -196,8 +196,8 @@ public class PlayerMovement : MonoBehaviour
                 moveDirection.y = Input.GetAxis(InputManager.LVER) * climbSpeed;
                 moveDirection.x = 0;
             }
-            // Else, restore gravity;
-            else
+            // Else, restore the gravity that the ladder took away (water keeps its own)
+            else if (gravity == 0)
             {
                 gravity = initGrav;
                 climbingLadder = false;
@@ -295,7 +295,7 @@ public class PlayerMovement : MonoBehaviour
 			// Pressing jump while gravity is reduced (climbing or in water) restores full gravity
 			// and leaves the ladder. If both jumps were spent, one is given back so the player can
 			// still jump off.
-			if (Input.GetButton(InputManager.Y) || makeJump)
+			if (Input.GetButtonDown(InputManager.Y) || makeJump)
 			{
 			    gravity = initGrav;
 				climbingLadder = false;
@@ -312,16 +312,16 @@ public class PlayerMovement : MonoBehaviour
 			
 			// If player touching ground (no numJumps), make numJumps 1 and add vertical force
 			// If jump input
-			if (Input.GetButton(InputManager.Y) || makeJump)
+			if (Input.GetButtonDown(InputManager.Y) || makeJump)
 			{
 				canJump++;
 				moveDirection.y = jumpSpeed;
                 makeJump = false;
 				// Play jump sound if not played already
                 if (canJump >= maxJumps && !jumpSound) {
-                    // Unlike the landing sound, this call is not guarded against a missing
-                    // SoundManager.
-                    SoundManager.inst.PlayJump();
+                    // Guarded like the landing sound, as a SoundManager may not exist.
+                    if (SoundManager.inst)
+                        SoundManager.inst.PlayJump();
                     jumpSound = true;
                 }
 			}
@@ -387,7 +387,7 @@ public class PlayerMovement : MonoBehaviour
 
         // If above platform, stop the upward force
         // change the state to falling.
-        if (controller.collisionFlags == CollisionFlags.Above)
+        if ((controller.collisionFlags & CollisionFlags.Above) != 0)
         {
             moveDirection.y -= gravity * Time.deltaTime;
         }

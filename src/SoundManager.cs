@@ -13,7 +13,9 @@ public class SoundManager : MonoBehaviour {
     // Needed to avoid errors regarding uninitialized SoundManager
     public void Awake()
     {
-        // The most recently awakened instance becomes the shared one used by other scripts.
+        // The most recently awakened instance becomes the shared one used by other scripts;
+        // the older one is destroyed, so only one song plays.
+        if (inst) Destroy(inst.gameObject);
         inst = this;
 
         // Save between levels

@@ -90,8 +90,9 @@ public class JobTests
     [Fact] // J7
     public void TwoJumpsBeforeLandingWithTheirSounds()
     {
-        float twoJumps = HeightAfter("Y", "Y", "");
-        Assert.Equal(twoJumps, HeightAfter("Y", "Y", "Y"));
+        float twoJumps = HeightAfter("Y", "", "Y", "", "");
+        Assert.Equal(twoJumps, HeightAfter("Y", "", "Y", "", "Y"));
+        Assert.Equal(HeightAfter("Y", "", "", "Y"), HeightAfter("2 Y", "", "Y")); // a hold is one jump
         Game();
         Assert.DoesNotContain("jump", Program.Step("Y"));
         Assert.Contains("Player1 at (0.00, 0.26, 0.00) jump Jump", Program.Step(""));
@@ -101,6 +102,9 @@ public class JobTests
         Assert.Contains("land 0.5", landed);
         Program.Step("Y");
         Assert.True(At("Player1").y > 0);
+        Game();
+        SoundManager.inst = null; // a level without a sound manager
+        foreach (var line in new[] { "Y", "", "Y" }) Program.Step(line);
     }
 
     [Fact] // J8
@@ -153,6 +157,10 @@ public class JobTests
         Program.Step("Player1.OutWater");
         Program.Step("60 Horizontal=1");
         Assert.Equal(8f, At("Player1").x, 3);
+        Game();
+        Program.Step("Player2.InWater");
+        Program.Step("75 Horizontal=1"); // off the platform's edge a quarter second ago
+        Assert.True(At("Player2").y > 0.5f);
     }
 
     [Fact] // J12
@@ -167,16 +175,18 @@ public class JobTests
     public void MakeJumpJumpsOnTheNextFrameWhileAJumpIsLeft()
     {
         Assert.Equal(8f / 60, HeightAfter("Player1.MakeJump"), 4);
-        Assert.Equal(HeightAfter("Y", "Y", ""), HeightAfter("Y", "Y", "Player1.MakeJump"));
+        Assert.Equal(HeightAfter("Y", "", "Y", ""), HeightAfter("Y", "", "Y", "Player1.MakeJump"));
     }
 
     [Fact] // J14
     public void SoundManagerSurvivesLevelsAndPlaysItsSounds()
     {
-        var old = SoundManager.inst;
         Game();
-        Assert.NotSame(old, SoundManager.inst);
-        Assert.Same(GameObject.Find("SoundManager"), SoundManager.inst.gameObject);
+        var first = SoundManager.inst;
+        Assert.Same(GameObject.Find("SoundManager"), first.gameObject);
+        foreach (var line in new[] { "Player1.HealthHandler.cHealth=0", "Space", "" }) Program.Step(line);
+        Assert.NotSame(first, SoundManager.inst);
+        Assert.False(first.gameObject); // the older one is gone, not playing beside it
         Assert.Contains("song off, sounds: die 2, burn 2", Program.Step("SoundManager.PlayDie"));
         Assert.Contains("song on, sounds: breakWall 0.5, teleport 1", Program.Step("SoundManager.ResumeSong SoundManager.PlayBreakWall SoundManager.PlayTeleport"));
     }

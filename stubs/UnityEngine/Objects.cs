@@ -11,8 +11,15 @@ namespace UnityEngine
     public class Object
     {
         public string name;
+        internal bool destroyed;
 
-        public static implicit operator bool(Object o) => o != null;
+        public static implicit operator bool(Object o) => o != null && !o.destroyed;
+
+        public static void Destroy(Object o)
+        {
+            o.destroyed = true;
+            GameObject.all.Remove(o as GameObject);
+        }
 
         public static void DontDestroyOnLoad(Object o) => ((o as Component)?.gameObject ?? (GameObject)o).keep = true;
     }
