@@ -24,7 +24,7 @@ public class PlayerMovement : MonoBehaviour
 
     private float xScale;
     private float initGrav;
-    private int canJump;
+    private int numJumps;
     private bool faceRight;
     private bool onWall;
     private Vector3 moveDirection = Vector3.zero;
@@ -120,14 +120,14 @@ public class PlayerMovement : MonoBehaviour
                 climbingLadder = false;
 
                 // If jumps were missing, play landing sound
-                if (canJump > 0)
+                if (numJumps > 0)
                 {
                     // Guarded because a SoundManager may not exist in the scene yet.
                     if (SoundManager.inst)
                     {
                         SoundManager.inst.PlayLand();
                     }
-                    canJump = 0;
+                    numJumps = 0;
                 }
 
                 if (!touchControls)
@@ -299,26 +299,26 @@ public class PlayerMovement : MonoBehaviour
 			{
 			    gravity = initGrav;
 				climbingLadder = false;
-                if (canJump == maxJumps)
+                if (numJumps == maxJumps)
 				{
-                    canJump--;
+                    numJumps--;
                 }
 			}
 		}
 
 		// If numJumps not at maximum, allow change.
-		if (canJump != maxJumps)
+		if (numJumps != maxJumps)
 		{
 			
 			// If player touching ground (no numJumps), make numJumps 1 and add vertical force
 			// If jump input
 			if (Input.GetButtonDown(InputManager.Y) || makeJump)
 			{
-				canJump++;
+				numJumps++;
 				moveDirection.y = jumpSpeed;
                 makeJump = false;
 				// Play jump sound if not played already
-                if (canJump >= maxJumps && !jumpSound) {
+                if (numJumps >= maxJumps && !jumpSound) {
                     // Guarded like the landing sound, as a SoundManager may not exist.
                     if (SoundManager.inst)
                         SoundManager.inst.PlayJump();
@@ -446,7 +446,7 @@ public class PlayerMovement : MonoBehaviour
 
     void MakeJump()
     {
-        if (canJump != maxJumps)
+        if (numJumps != maxJumps)
         {
             makeJump = true;
         }
