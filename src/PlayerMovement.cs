@@ -81,9 +81,9 @@ public class PlayerMovement : MonoBehaviour
         ladderSnapOffset = 0.5f;
     }
 
-    void CameraChecker(bool m)
+    void CameraChecker(bool canMove)
     {
-        if (!m)
+        if (!canMove)
         {
             cam.GUI.enabled = false;
             cam.MipMap.enabled = true;
