@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// One test a job of ../shared/jobs.md, each through the example's levels and typed input.
+// One test a job, each through the example's levels and typed input.
 public class JobTests
 {
     static void Game()
@@ -20,7 +20,7 @@ public class JobTests
         return At("Player1").y;
     }
 
-    [Fact] // J1
+    [Fact]
     public void MenuBlinksFromTwoSecondsAndLoadsTheTargetLevel()
     {
         Program.Begin();
@@ -33,7 +33,7 @@ public class JobTests
         Assert.Contains(" Game |", Program.Step("Mouse0"));
     }
 
-    [Fact] // J2
+    [Fact]
     public void EitherPlayerAtZeroHealthEndsTheGame()
     {
         Game();
@@ -43,7 +43,7 @@ public class JobTests
         Assert.Contains(" Credits |", Program.Step("Player1.HealthHandler.cHealth=-1"));
     }
 
-    [Fact] // J3
+    [Fact]
     public void CreditsGoBackToTheMenu()
     {
         foreach (var input in new[] { "Space", "Mouse0" })
@@ -54,20 +54,20 @@ public class JobTests
         }
     }
 
-    [Fact] // J4
+    [Fact]
     public void CameraCoversDeltaTimeTimesLerpSpeedOfTheGap()
     {
         Game();
         var camera = GameObject.Find("Player2Camera").transform;
         var before = camera.position;
         Program.Step("");
-        var expected = before + (At("Player2") - before) * (Time.deltaTime * 5);
+        var expected = before + (At("Player2") - before) * (Time.deltaTime * camera.GetComponent<CameraMain>().lerpSpeed);
         Assert.Equal(expected.x, camera.position.x, 4);
         Assert.Equal(expected.y, camera.position.y, 4);
         Assert.Equal(-10f, camera.position.z);
     }
 
-    [Fact] // J5
+    [Fact]
     public void BarsScaleToHealthAndStamina()
     {
         Game();
@@ -78,7 +78,7 @@ public class JobTests
         Assert.Equal(0.05f, GameObject.Find("Player2StaminaBar").transform.localScale.y, 4);
     }
 
-    [Fact] // J6
+    [Fact]
     public void HorizontalAxisRunsAndTurnsThePlayer()
     {
         Game();
@@ -87,7 +87,7 @@ public class JobTests
         Assert.Contains("Player1 at (2.90, 0.00, 0.00) idle Idle facing left", Program.Step(""));
     }
 
-    [Fact] // J7
+    [Fact]
     public void TwoJumpsBeforeLandingWithTheirSounds()
     {
         float twoJumps = HeightAfter("Y", "", "Y", "", "");
@@ -107,7 +107,7 @@ public class JobTests
         foreach (var line in new[] { "Y", "", "Y" }) Program.Step(line);
     }
 
-    [Fact] // J8
+    [Fact]
     public void LadderMountsClimbsAndGivesGravityBack()
     {
         Game();
@@ -128,7 +128,7 @@ public class JobTests
         Assert.Equal(0f, At("Player1").y, 4);
     }
 
-    [Fact] // J9
+    [Fact]
     public void PlatformCarriesThePlayerStandingOnIt()
     {
         Game();
@@ -138,7 +138,7 @@ public class JobTests
         Assert.Equal(1.5f, At("Player2").y, 4);
     }
 
-    [Fact] // J10
+    [Fact]
     public void XFreezesThePlayerAndSwapsTheCameras()
     {
         Game();
@@ -147,7 +147,7 @@ public class JobTests
         Assert.Contains("Player1 at (0.00, 0.00, 0.00) idle Idle facing right cameras Main,GUI camera", Program.Step("X"));
     }
 
-    [Fact] // J11
+    [Fact]
     public void WaterSlowsTheRunAndOutWaterRestoresIt()
     {
         Game();
@@ -163,7 +163,7 @@ public class JobTests
         Assert.True(At("Player2").y > 0.5f);
     }
 
-    [Fact] // J12
+    [Fact]
     public void ChangeGravityPlaysDieAndLocksMovement()
     {
         Game();
@@ -171,14 +171,14 @@ public class JobTests
         Assert.Contains("Player1 at (0.00, 0.00, 0.00) die Die", Program.Step("10 Horizontal=1 Y"));
     }
 
-    [Fact] // J13
+    [Fact]
     public void MakeJumpJumpsOnTheNextFrameWhileAJumpIsLeft()
     {
         Assert.Equal(8f / 60, HeightAfter("Player1.MakeJump"), 4);
         Assert.Equal(HeightAfter("Y", "", "Y", ""), HeightAfter("Y", "", "Y", "Player1.MakeJump"));
     }
 
-    [Fact] // J14
+    [Fact]
     public void SoundManagerSurvivesLevelsAndPlaysItsSounds()
     {
         Game();
